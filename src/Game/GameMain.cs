@@ -47,10 +47,11 @@ namespace Game
             if (luaFixedUpdate != null)
             {
                 //计算时间差（Elapsed）
-                luaFixedUpdate(((sw.Elapsed).TotalMilliseconds - lastMs) / 1000);
-                // Reread after the call, so the next delta starts when this Lua step ends. The
+                double nowMs = (sw.Elapsed).TotalMilliseconds;
+                luaFixedUpdate((nowMs - lastMs) / 1000);
+                // One reading a step, so each delta includes the time the last Lua step took. The
                 // first delta counts from sw.Start, including Lua startup.
-                lastMs = (sw.Elapsed).TotalMilliseconds;
+                lastMs = nowMs;
             }
         }
 
