@@ -55,19 +55,12 @@ function Update() a:Update() b:Update() end
 function Stop() end");
             TestGame.FramesUntil(game, () => TestGame.Lines().Contains("a 2") && server.Clients == 2);
             // Time for b's message to come back too.
-            for (int frame = 0; frame < 10; frame++)
-            {
-                game.SendMessage("FixedUpdate");
-                System.Threading.Thread.Sleep(20);
-            }
+            TestGame.FramesUntil(game, () => false, 10);
             Assert.Equal(new[] { "sent true", "a 1", "a 2" }, TestGame.Lines());
 
             server.Dispose();
             TestGame.FramesUntil(game, () => TestGame.Lines().Length > 3);
-            for (int frame = 0; frame < 5; frame++)
-            {
-                game.SendMessage("FixedUpdate");
-            }
+            TestGame.FramesUntil(game, () => false, 5);
             game.SendMessage("OnDestroy");
             Assert.Equal(new[] { "sent true", "a 1", "a 2", "drop true" }, TestGame.Lines());
         }

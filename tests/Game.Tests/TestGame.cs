@@ -52,11 +52,11 @@ namespace Game.Tests
         }
 
         /// <summary>
-        /// Runs frames about 20 ms apart until done is true, for five seconds at most.
+        /// Runs frames about 20 ms apart until done is true, for at most frames frames.
         /// </summary>
-        public static void FramesUntil(GameMain game, Func<bool> done)
+        public static void FramesUntil(GameMain game, Func<bool> done, int frames = 250)
         {
-            for (int frame = 0; frame < 250 && !done(); frame++)
+            for (int frame = 0; frame < frames && !done(); frame++)
             {
                 game.SendMessage("FixedUpdate");
                 Thread.Sleep(20);
