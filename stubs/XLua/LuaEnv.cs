@@ -175,13 +175,18 @@ return err, wrap, meta";
         {
             KLua lua = env.lua;
             lua.GetGlobal(name);
-            if (typeof(T) == typeof(LuaFunction) && !lua.IsNil(-1))
+            if (typeof(T) != typeof(LuaFunction))
             {
-                return (T)(object)new LuaFunction(env, lua.Ref(LuaRegistry.Index));
+                Delegate function = env.translator.GetDelegate(lua.Handle, -1, typeof(T));
+                lua.Pop(1);
+                return (T)(object)function;
             }
-            object value = typeof(T) == typeof(LuaFunction) ? null : env.translator.GetDelegate(lua.Handle, -1, typeof(T));
-            lua.Pop(1);
-            return (T)value;
+            if (lua.IsNil(-1))
+            {
+                lua.Pop(1);
+                return default;
+            }
+            return (T)(object)new LuaFunction(env, lua.Ref(LuaRegistry.Index));
         }
     }
 
