@@ -30,15 +30,19 @@ namespace Game
 
         void Start()
         {
-            // Set in Start, so GetInstance is null before the first frame and after destroy. The
-            // last started instance wins.
+            // Set in Start, so GetInstance is null before the first frame and after the current
+            // instance is destroyed. The last started instance wins.
             instance = this;
         }
 
         void OnDestroy()
         {
-            // Dropping the Lua handler stops callbacks into a torn-down script state.
-            instance = null;
+            // Dropping the Lua handler stops callbacks into a torn-down script state. A newer
+            // started instance stays current.
+            if (instance == this)
+            {
+                instance = null;
+            }
             javaClass = null;
             LuaCallback = null;
         }

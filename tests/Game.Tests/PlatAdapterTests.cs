@@ -28,6 +28,12 @@ namespace Game.Tests
             adapter.SendMessage("OnDestroy");
             Assert.Null(PlatAdapter.GetInstance());
             Assert.Null(adapter.LuaCallback);
+
+            // An older adapter destroyed after a newer one started leaves the newer one current.
+            PlatAdapter older = Start();
+            PlatAdapter newer = Start();
+            older.SendMessage("OnDestroy");
+            Assert.Same(newer, PlatAdapter.GetInstance());
         }
 
         [Fact]
