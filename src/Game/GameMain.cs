@@ -47,7 +47,7 @@ namespace Game
             if (luaFixedUpdate != null)
             {
                 //计算时间差（Elapsed）
-                double nowMs = (sw.Elapsed).TotalMilliseconds;
+                double nowMs = sw.Elapsed.TotalMilliseconds;
                 luaFixedUpdate((nowMs - lastMs) / 1000);
                 // One reading a step, so each delta includes the time the last Lua step took. The
                 // first delta counts from sw.Start, including Lua startup.
